@@ -25,6 +25,8 @@ public abstract class Play
         Console.SetOut(printed);
     }
 
+    protected const string gold = "UI/game/gold/gold_num";
+
     protected static void Load(string scene)
     {
         SceneManager.LoadScene(scene);
@@ -45,6 +47,8 @@ public abstract class Play
     }
 
     protected static string Text(string path) => At(path).GetComponent<Text>().text;
+
+    protected static string Sprite(string path) => At(path).GetComponent<Image>().sprite.name;
 
     protected static Ui ui => GameObject.Find("UI").GetComponent<Ui>();
 
