@@ -30,7 +30,7 @@ public abstract class Play
     protected static void Load(string scene)
     {
         SceneManager.LoadScene(scene);
-        Wait(0.02f);
+        Wait(0.04f);  // the scripts start, then what they made
     }
 
     protected static void Wait(float seconds)
