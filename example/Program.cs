@@ -35,7 +35,7 @@ while (!quit && (line = Console.ReadLine()) != null)
                 break;
             case "key": Input.keyDown = Enum.Parse<KeyCode>(w[1]); break;
             case "wait": frames = (int)Math.Round(float.Parse(w[1]) / frame); break;
-            case "show": Show(At(w[1])); break;
+            case "show": Show(At(string.Join(" ", w.Skip(1)))); break;
             case null: continue;
             default: Console.WriteLine("commands: click PATH METHOD [ARG], drag FROM TO, key Escape, wait SECONDS, show PATH"); break;
         }

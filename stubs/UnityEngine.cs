@@ -287,8 +287,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip;
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }  // there is no sound here
     }
 
     /// <summary>A plain camera: a screen point is the world point, and it looks down z.</summary>
