@@ -170,7 +170,7 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             foreach (Behaviour b in components.OfType<Behaviour>().ToList())
-                b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, null);
+                b.Call(methodName);
         }
     }
 
@@ -242,6 +242,10 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool started;
+
+        /// <summary>Runs the script's method of that name, private ones too, where it has one.</summary>
+        internal void Call(string methodName) =>
+            GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
     }
 
     public class MonoBehaviour : Behaviour
@@ -383,10 +387,10 @@ namespace UnityEngine
             foreach (Behaviour b in Object.FindObjectsOfType<Behaviour>().Where(b => !b.started))
             {
                 b.started = true;
-                b.GetType().GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, null);
+                b.Call("Start");
             }
             foreach (Behaviour b in Object.FindObjectsOfType<Behaviour>())
-                if (b) b.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, null);
+                if (b) b.Call("Update");
             foreach (Timer t in timers.Where(t => t.time <= Time.time).OrderBy(t => t.time).ToList())
                 if (timers.Remove(t) && t.owner) t.act();
             foreach (GameObject g in destroying.OfType<GameObject>())
