@@ -67,6 +67,12 @@ public class MenuTests : Play
     {
         Load("main");
         Advertisement.Load("video");
+        Advertisement.result = ShowResult.Skipped;
+        menu.stop_rain(At("UI/main/rain").gameObject);
+        Assert.True(At("UI/main/rain").gameObject.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("island1_32图鉴"));
+        Advertisement.Load("video");
+        Advertisement.result = ShowResult.Finished;
         menu.stop_rain(At("UI/main/rain").gameObject);
         Assert.False(Advertisement.IsReady());
         Assert.False(At("UI/main/wawa").gameObject.activeSelf);

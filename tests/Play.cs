@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +23,7 @@ public abstract class Play
         PlayerPrefs.DeleteAll();
         command.ifsay = true;
         m_ship.speed = 100;
+        Advertisement.result = ShowResult.Finished;
         Console.SetOut(printed);
     }
 

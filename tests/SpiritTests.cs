@@ -32,7 +32,10 @@ public class SpiritTests : Play
         ui._isempty(2);
         Assert.Equal("匿数量不足", Text("UI/tips"));
         Assert.Equal(0, At(berths + "ship1").childCount);
-        for (int i = 0; i < 18; i++)
+        PlayerPrefs.SetInt("金币", 8);
+        ui._isempty(2);
+        Assert.Equal(("0", "air2"), (Text(gold), Sprite(berths + "ship1/Image")));  // the try without gold raised no price
+        for (int i = 0; i < 17; i++)
             ui._isempty(1);
         ui._isempty(1);
         Assert.Equal("符阵已满，可清理掉不需要的灵", Text("UI/tips"));
@@ -43,6 +46,7 @@ public class SpiritTests : Play
     public void TheShopOpensWhatTheWarlocksLevelReaches()
     {
         PlayerPrefs.SetInt("command", 3);
+        PlayerPrefs.SetInt("金币", 8);
         Load("game");
         ui.ship_clock();
         Transform _open = At("UI/game/shop/shop_g/groud/frame2"), _shut = At("UI/game/shop/shop_g/groud/frame3");
@@ -52,6 +56,9 @@ public class SpiritTests : Play
         Assert.Equal("8", _open.Find("Button/gold/Text").GetComponent<Text>().text);
         Assert.False(_shut.Find("Button").GetComponent<Button>().interactable);
         Assert.True(_shut.Find("clock").gameObject.activeSelf);
+        ui._isempty(2);
+        ui.ship_clock();
+        Assert.Equal("9", _open.Find("Button/gold/Text").GetComponent<Text>().text);  // what the next one takes
     }
 
     [Fact]

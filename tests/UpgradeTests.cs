@@ -93,6 +93,10 @@ public class UpgradeTests : Play
         ui.two_off();
         Assert.Equal("603", Text(gold));
         Assert.Equal("未能连接到前方的思念，请确认网络状态", Text("UI/tips"));
+        Advertisement.Load("video");
+        Advertisement.result = ShowResult.Skipped;
+        ui.two_off();
+        Assert.Equal("804", Text(gold));  // a skipped ad doubles nothing
         Assert.Equal(0, PlayerPrefs.GetInt("离线"));
     }
 

@@ -126,6 +126,8 @@ public class Ui : MonoBehaviour
             if (PlayerPrefs.GetInt("金币", 0) >= _cost)
             {
                 PlayerPrefs.SetInt("金币", PlayerPrefs.GetInt("金币", 0) - _cost);
+                if (Lv != 1)
+                    PlayerPrefs.SetInt(Lv.ToString(), PlayerPrefs.GetInt(Lv.ToString(), 0) + 1);
                 GameObject.Find("UI/game/gold/gold_num").transform.GetComponent<Text>().text = PlayerPrefs.GetInt("金币", 0).ToString();
 
                 genertating(_berth, Lv);
@@ -246,9 +248,7 @@ public class Ui : MonoBehaviour
             gold = 0;
         else
         {
-            PlayerPrefs.SetInt(_lv.ToString(), PlayerPrefs.GetInt(_lv.ToString(), 0) + 1);
-
-            int ship_num = PlayerPrefs.GetInt(_lv.ToString(), 1) - 1;
+            int ship_num = PlayerPrefs.GetInt(_lv.ToString(), 0);
             gold = (int)(Math.Pow(_lv, 3) + Math.Pow(_lv, 3) * (1 + ship_num) / 10);
         }
     }
@@ -265,7 +265,7 @@ public class Ui : MonoBehaviour
             string _temp_1 = child.name.Replace("frame", string.Empty);
             int id = int.Parse(_temp_1);
             //取出曾经生成过几只
-            int ship_num = PlayerPrefs.GetInt(id.ToString(), 1) - 1;
+            int ship_num = PlayerPrefs.GetInt(id.ToString(), 0);
             if (level <= PlayerPrefs.GetInt("command", 1))
             {
                 child.transform.Find("Button").transform.GetComponent<Button>().interactable = true;
@@ -531,8 +531,7 @@ public class Ui : MonoBehaviour
         {
             if (!Advertisement.isShowing)
             {
-                Advertisement.Show();
-                plus_gold(c_gold * 2);
+                Advertisement.Show(new ShowOptions { resultCallback = result => plus_gold(result == ShowResult.Finished ? c_gold * 2 : c_gold) });
             }
         }
         else

@@ -132,12 +132,16 @@ public class MainMenu : MonoBehaviour
         {
             if (Advertisement.isShowing == false)
             {
-                Advertisement.Show();
-                transform.Find("main/wawa").gameObject.SetActive(false);
-                _g.SetActive(false);
-                chang_music("bg3");
-                StartCoroutine(start_rain(_g));
-                PlayerPrefs.SetInt("island1_32图鉴", 30);
+                Advertisement.Show(new ShowOptions { resultCallback = result =>
+                {
+                    if (result != ShowResult.Finished)
+                        return;
+                    transform.Find("main/wawa").gameObject.SetActive(false);
+                    _g.SetActive(false);
+                    chang_music("bg3");
+                    StartCoroutine(start_rain(_g));
+                    PlayerPrefs.SetInt("island1_32图鉴", 30);
+                } });
             }
         }
         else
