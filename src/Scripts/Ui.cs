@@ -49,7 +49,7 @@ public class Ui : MonoBehaviour
         double _cn = _h >= 0.5625f ? 1 : 0;
         //判断dpi因数
         transform.GetComponent<CanvasScaler>().matchWidthOrHeight = (float)_cn;
-        stylos();
+        set_island_points();
     }
 
     private void Start()
@@ -117,11 +117,11 @@ public class Ui : MonoBehaviour
     {
         _empty = true;
         string _berth = "ship1";
-        _is(ref _berth);
+        find_berth(ref _berth);
         if (_empty)
         {
             int _cost = 0;
-            how_time(ref _cost, Lv);
+            how_much(ref _cost, Lv);
             //调用花费表
             if (PlayerPrefs.GetInt("金币", 0) >= _cost)
             {
@@ -130,7 +130,7 @@ public class Ui : MonoBehaviour
                     PlayerPrefs.SetInt(Lv.ToString(), PlayerPrefs.GetInt(Lv.ToString(), 0) + 1);
                 GameObject.Find("UI/game/gold/gold_num").transform.GetComponent<Text>().text = PlayerPrefs.GetInt("金币", 0).ToString();
 
-                genertating(_berth, Lv);
+                generating(_berth, Lv);
                 //生成
             }
             else
@@ -146,7 +146,7 @@ public class Ui : MonoBehaviour
     /// 生成可拖动的灵
     /// </summary>
     /// <param name="berth"></param>
-    public static void genertating(string berth, int Lv)
+    public static void generating(string berth, int Lv)
     {
         GameObject _temp = (GameObject)Instantiate(Resources.Load("Frefab/Image"));
         GameObject berths = GameObject.Find("UI/game/ship/" + berth);
@@ -212,7 +212,7 @@ public class Ui : MonoBehaviour
     /// 早期判定
     /// </summary>
     /// <param name="_berth"></param>
-    private void _is(ref string _berth)
+    private void find_berth(ref string _berth)
     {
         Transform _temp = GameObject.Find("UI/game/ship").transform;
         int n = 0;
@@ -242,7 +242,7 @@ public class Ui : MonoBehaviour
     /// </summary>
     /// <param name="gold"></param>
     /// <param name="_lv"></param>
-    public void how_time(ref int gold, int _lv)
+    public void how_much(ref int gold, int _lv)
     {
         if (_lv == 1)
             gold = 0;
@@ -415,7 +415,7 @@ public class Ui : MonoBehaviour
     /// <summary>
     /// 设置静态变量　
     /// </summary>
-    private void stylos()
+    private void set_island_points()
     {
         IslandPoint1 = transform.Find("game/sea/island_ship/island").GetChild(0).gameObject;
         IslandPoint2 = transform.Find("game/sea/island_ship/island").GetChild(1).gameObject;
@@ -467,7 +467,7 @@ public class Ui : MonoBehaviour
             
             if (num != 0)
             {
-                genertating(lv.name, num);
+                generating(lv.name, num);
             }
         }
     }
@@ -488,13 +488,13 @@ public class Ui : MonoBehaviour
     /// </summary>
     private void offline_time()
     {
-        DateTime _i = Convert.ToDateTime(PlayerPrefs.GetString("退出游戏的时间", "1-1-1 1:1:1"));
-        TimeSpan _this = DateTime.Now - _i;
+        DateTime _exit_time = Convert.ToDateTime(PlayerPrefs.GetString("退出游戏的时间", "1-1-1 1:1:1"));
+        TimeSpan _offline = DateTime.Now - _exit_time;
 
-        if ((int)_this.TotalSeconds <= 36000 * 18)
+        if ((int)_offline.TotalSeconds <= 36000 * 18)
         {
 
-            off_t = (int)(_this.TotalSeconds / 1000) + 1;
+            off_t = (int)(_offline.TotalSeconds / 1000) + 1;
         }
         else
         {

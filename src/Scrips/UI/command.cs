@@ -25,7 +25,7 @@ public class command : MonoBehaviour
             print(probability);
             if (probability != 0)
             {
-                commond_say(ref say);
+                command_say(ref say);
                 Ui.aide_say(say);
             }
             else
@@ -35,7 +35,7 @@ public class command : MonoBehaviour
         }
     }
 
-    void commond_say(ref string _say)
+    void command_say(ref string _say)
     {
         int R;
         R = Random.Range(1, 18);

@@ -5,11 +5,11 @@ using UnityEngine;
 public class drifter : MonoBehaviour
 {
     public int illus; 
-    private string _i = "island1_";
+    private string _illus_name = "island1_";
     void Start()
     {
         illus = Random.Range(11, 50);
-        _i +=illus.ToString();
+        _illus_name +=illus.ToString();
     }
 
     void Update()
@@ -28,12 +28,12 @@ public class drifter : MonoBehaviour
         {
             transform.root.transform.Find("game/show_ka").gameObject.SetActive(true);
             transform.root.transform.Find("game/show_ka/show_illus").transform.GetComponent<UnityEngine.UI.Image>()
-                 .sprite = Resources.Load("Ui/public/" + _i , typeof(Sprite)) as Sprite;
-            PlayerPrefs.SetInt(_i + "图鉴", 30);
+                 .sprite = Resources.Load("Ui/public/" + _illus_name , typeof(Sprite)) as Sprite;
+            PlayerPrefs.SetInt(_illus_name + "图鉴", 30);
         }
-        StartCoroutine(del_grub(gameObject));
+        StartCoroutine(del_bottle(gameObject));
     }
-    IEnumerator del_grub(GameObject _g)
+    IEnumerator del_bottle(GameObject _g)
     {
         Color _c = _g.GetComponent<UnityEngine.UI.Image>().color;
         for (float z = 1f; z >= 0f; z -= 0.02f)
@@ -42,7 +42,7 @@ public class drifter : MonoBehaviour
             _g.GetComponent<UnityEngine.UI.Image>().color = _c;
             yield return new WaitForSeconds(0.03f);
         }
-        StopCoroutine(del_grub(_g));
+        StopCoroutine(del_bottle(_g));
         Destroy(_g);
     }
 

@@ -29,14 +29,14 @@ public class touch_drag : MonoBehaviour
     {
         if(myTransform.position != initial)
         {
-            ckeck_ray();
+            check_ray();
         }
         myTransform.position = initial;
         myTransform.tag = "ship";
 
     }
 
-    private void ckeck_ray()
+    private void check_ray()
     {
         Ray _r = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(myTransform.position));
         RaycastHit _hit;
@@ -71,7 +71,7 @@ public class touch_drag : MonoBehaviour
                     _hit.collider.transform.GetComponent<touch_drag>().level += _ra_l;
                     Ui.del_mship(_hit.collider.gameObject.transform.parent.name);
                     Ui.del_mship(gameObject.transform.parent.name);
-                    Ui.genertating(_hit.collider.gameObject.transform.parent.name, _hit.collider.transform.GetComponent<touch_drag>().level);
+                    Ui.generating(_hit.collider.gameObject.transform.parent.name, _hit.collider.transform.GetComponent<touch_drag>().level);
                 }
                 else if(transform.GetComponent<touch_drag>().level < Ui.max_ship)
                 {
@@ -80,7 +80,7 @@ public class touch_drag : MonoBehaviour
                         _hit.collider.transform.GetComponent<touch_drag>().level += 1;
                         Ui.del_mship(_hit.collider.gameObject.transform.parent.name);
                         Ui.del_mship(gameObject.transform.parent.name);
-                        Ui.genertating(_hit.collider.gameObject.transform.parent.name, _hit.collider.transform.GetComponent<touch_drag>().level);
+                        Ui.generating(_hit.collider.gameObject.transform.parent.name, _hit.collider.transform.GetComponent<touch_drag>().level);
                     }
                 }
                 else
