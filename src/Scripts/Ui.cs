@@ -46,9 +46,9 @@ public class Ui : MonoBehaviour
     {
         double _h = (double)Screen.currentResolution.width / Screen.currentResolution.height;
         //逻辑分辨率
-        double _cn = _h >= 0.5625f ? 1 : 0;
+        float _cn = _h >= 0.5625f ? 1 : 0;
         //判断dpi因数
-        transform.GetComponent<CanvasScaler>().matchWidthOrHeight = (float)_cn;
+        transform.GetComponent<CanvasScaler>().matchWidthOrHeight = _cn;
         set_island_points();
     }
 
@@ -547,8 +547,7 @@ public class Ui : MonoBehaviour
     /// </summary>
     private void get_off_time()
     {
-        string _time = string.Empty;
-        _time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        string _time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         PlayerPrefs.SetString("退出游戏的时间", _time);
     }
 
@@ -616,8 +615,7 @@ public class Ui : MonoBehaviour
     /// <param name="_say"></param>
     public static void aide_say(string _say)
     {
-        string temp = _say;
-        GameObject.Find("UI/game/command/say").transform.GetComponent<Text>().text = temp;
+        GameObject.Find("UI/game/command/say").transform.GetComponent<Text>().text = _say;
 
     }
 

@@ -9,7 +9,7 @@ public class EvilSpirit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        blood = blood * Mathf.Pow((float)level, 2) + 50;
+        blood = blood * Mathf.Pow(level, 2) + 50;
         perish_gold = perish_gold * (int)Mathf.Pow(level, 2) + 200;
         show_lv();
         former = blood;
@@ -50,7 +50,7 @@ public class EvilSpirit : MonoBehaviour
     }
     private void show_lv()
     {
-        string _s_lv = level.ToString().Replace(level.ToString(), "Lv." + level.ToString());
+        string _s_lv = "Lv." + level.ToString();
         transform.Find("Lv").transform.GetComponent<UnityEngine.UI.Text>().text= _s_lv;
     }
 }

@@ -113,8 +113,7 @@ public class MainMenu : MonoBehaviour
     //退出的时间
     private void get_off_time()
     {
-        string _d = string.Empty;
-        _d = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        string _d = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         PlayerPrefs.SetString("退出游戏的时间",_d);
     }
 
