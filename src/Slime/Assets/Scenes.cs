@@ -103,7 +103,7 @@ public static class Scenes
         add(_island_ship, "ship");
         add(_island_ship, "evil");
         Transform _groud = add(add(add(_game, "shop").transform, "shop_g").transform, "groud").transform;
-        for (int i = 1; i <= 35; i++)
+        for (int i = 1; i <= Ui.max_ship; i++)
         {
             Transform _frame = add(_groud, "frame" + i).transform;
             add(_frame, "clock").AddComponent<Text>().text = "需术士Lv." + (2 * i - 1);

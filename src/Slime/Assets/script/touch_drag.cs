@@ -45,7 +45,7 @@ public class touch_drag : MonoBehaviour
             if (_hit.collider.transform.tag == "ship")
             {
                 //传说融合
-                if (transform.GetComponent<touch_drag>().level == 35 && _hit.collider.transform.GetComponent<touch_drag>().level == 35)
+                if (transform.GetComponent<touch_drag>().level == Ui.max_ship && _hit.collider.transform.GetComponent<touch_drag>().level == Ui.max_ship)
                 {
                     int _ra_l = Random.Range(1, 19);
                     if(_ra_l < 7)
