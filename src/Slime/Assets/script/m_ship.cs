@@ -18,8 +18,7 @@ public class m_ship : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        ship_move 
-();
+        ship_move();
     }
 
     private void _next()
